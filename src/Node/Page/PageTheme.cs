@@ -1,0 +1,8 @@
+namespace Ntp.Analyzer.Config.Node.Page
+{
+    public enum PageTheme
+    {
+        Default,
+        Bootstrap
+    }
+}

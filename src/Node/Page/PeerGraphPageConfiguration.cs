@@ -1,0 +1,31 @@
+using System;
+
+using Ntp.Analyzer.Config.Node.Destination;
+
+namespace Ntp.Analyzer.Config.Node.Page
+{
+    public sealed class PeerGraphPageConfiguration
+    {
+        public PeerGraphPageConfiguration(string name, int? frequency, bool? initialRun, bool? fixedRun,
+            int? linkIndex, PeerPageConfiguration page, DirDestinationConfiguration destination, Uri link)
+        {
+            Name = name;
+            Frequency = frequency;
+            InitialRun = initialRun;
+            FixedRun = fixedRun;
+            LinkIndex = linkIndex;
+            Page = page;
+            Destination = destination;
+            Link = link;
+        }
+
+        public string Name { get; }
+        public int? Frequency { get; }
+        public bool? InitialRun { get; }
+        public bool? FixedRun { get; }
+        public int? LinkIndex { get; }
+        public PeerPageConfiguration Page { get; }
+        public DirDestinationConfiguration Destination { get; }
+        public Uri Link { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Ntp.Analyzer.Config.Table
+{
+    public sealed class QuotedIdentToken : Token
+    {
+        public QuotedIdentToken(string text)
+        {
+            Text = text;
+        }
+
+        public string Text { get; }
+    }
+}

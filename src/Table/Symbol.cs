@@ -1,0 +1,41 @@
+namespace Ntp.Analyzer.Config.Table
+{
+    public enum Symbol
+    {
+        Undefined,
+        Whitespace,
+        NewLine,
+        EndOfFile,
+        OpeningBrace,
+        ClosingBrace,
+        Zero,
+        One,
+        BooleanFalse,
+        BooleanTrue,
+        KeywordDestinations,
+        KeywordDirectory,
+        KeywordExecUser,
+        KeywordFixedRun,
+        KeywordFrequency,
+        KeywordGraphPage,
+        KeywordGraphSet,
+        KeywordGroup,
+        KeywordHostGraphPage,
+        KeywordHostPage,
+        KeywordInitialRun,
+        KeywordLink,
+        KeywordLinkIndex,
+        KeywordMode,
+        KeywordName,
+        KeywordPageTemplate,
+        KeywordPageTime,
+        KeywordPageTitle,
+        KeywordPeerGraphPage,
+        KeywordPeerPage,
+        KeywordPermission,
+        KeywordReading,
+        KeywordTimeStamp,
+        KeywordTitle,
+        KeywordUser
+    }
+}
