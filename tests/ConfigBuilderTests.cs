@@ -87,6 +87,7 @@ namespace Ntp.Analyzer.Config.Tests
 
         [Theory]
         [InlineData("Reading r {\n\tFrequency 3.5\n}", "Line 2, column 12: a value was expected.")]
+        [InlineData("Reading r {\n Frequency # hourly\n}", "Line 3, column 1: a value was expected.")]
         [InlineData("Reading r {\n Name a\n Frequency 1\n Frequency 2\n}", "Line 4: Frequency is given more than once.")]
         [InlineData("Reading r {\n Name a\n}", "Line 1: Reading lacks Frequency.")]
         [InlineData("PeerPage p {\n Title a\n PageTitle b\n " + Destinations + "}", "Line 1: PeerPage may give only one of Title, PageTitle.")]

@@ -136,6 +136,7 @@ namespace Ntp.Analyzer.Config.Compiler
 		{
 			int settingLine = this.line;
 			this.tokenizer.ConsumeWhiteSpaces ();
+			this.line = this.tokenizer.LineNumber;
 			this.column = this.tokenizer.ColumnNumber;
 			var token = this.tokenizer.GetNext ();
 			var symbol = (token as SymbolToken)?.Symbol;

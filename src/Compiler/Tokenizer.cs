@@ -88,7 +88,7 @@ namespace Ntp.Analyzer.Config.Compiler
 
 		public void ConsumeWhiteSpaces ()
 		{
-			while (this.reader.Peek () == ' ' || this.reader.Peek () == '\t')
+			while (this.reader.Peek () == ' ' || this.reader.Peek () == '\t' || this.reader.Peek () == '#')
 			{
 				this.Token = Token.Whitespace;
 
