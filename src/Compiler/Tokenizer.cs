@@ -288,7 +288,7 @@ namespace Ntp.Analyzer.Config.Compiler
 
 			var search = text.ToLower ();
 			var keyword = Keyword.Keywords.FirstOrDefault (k => k.LowerText == search);
-			return keyword != null ? (Token)new KeywordToken (keyword, text) : (Token)new LiteralToken (text);
+			return keyword != null ? new KeywordToken (keyword, text) : new LiteralToken (text);
 		}
 
 		private Token ParseQuotedIdent ()

@@ -47,10 +47,10 @@ namespace Ntp.Analyzer.Config.Syntax
 			// Optional settings left out of the block reach the configuration as null.
 			return new HostGraphPageConfiguration(
 				Name,
-				frequency != null ? (int?)frequency.Value : null,
-				initialRun != null ? (bool?)initialRun.Value : null,
-				fixedRun != null ? (bool?)fixedRun.Value : null,
-				linkIndex != null ? (int?)linkIndex.Value : null,
+				frequency != null ? frequency.Value : null,
+				initialRun != null ? initialRun.Value : null,
+				fixedRun != null ? fixedRun.Value : null,
+				linkIndex != null ? linkIndex.Value : null,
 				pageNode.Compile(),
 				dirDest != null ? dirDest.Compile() : null,
 				location);
