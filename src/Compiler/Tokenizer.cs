@@ -199,8 +199,7 @@ namespace Ntp.Analyzer.Config.Compiler
 					default:
 						// A quoted name is tried first; ParseQuotedIdent returns null unless the
 						// current character is a double quote.
-						var result = this.ParseQuotedIdent () ?? this.ParseLiteral ();
-						return result;
+						return this.ParseQuotedIdent () ?? this.ParseLiteral ();
 					}
 				}
 			}

@@ -48,8 +48,6 @@ namespace Ntp.Analyzer.Config.Syntax
             if (titleNode == null)
                 titleNode = Nodes.SingleOrDefault(n => n.Symbol == Symbol.KeywordPageTitle) as StringSettingNode;
 
-            StringSettingNode pageTitleNode = titleNode;
-
             PageThemeNode themeNode = Nodes.SingleOrDefault(n => n.Symbol == Symbol.KeywordPageTemplate) as PageThemeNode;
 
             // Page time and time stamp are alternate spellings too; whichever one is present
@@ -58,8 +56,6 @@ namespace Ntp.Analyzer.Config.Syntax
 
             if (timeStampNode == null)
                 timeStampNode = Nodes.SingleOrDefault(n => n.Symbol == Symbol.KeywordTimeStamp) as TimeStampNode;
-
-            TimeStampNode timeNode = timeStampNode;
 
             // Graph sets are the one repeatable entry here and are left out of the uniques list;
             // Cast throws if a node with this symbol is of another type.
@@ -73,9 +69,9 @@ namespace Ntp.Analyzer.Config.Syntax
                 frequencyNode?.Value,
                 initialRunNode?.Value,
                 fixedRunNode?.Value,
-                timeNode?.DateTimeKind,
+                timeStampNode?.DateTimeKind,
                 themeNode?.PageTheme,
-                pageTitleNode?.Value,
+                titleNode?.Value,
                 graphSetNodes.Select(g => g.Compile()),
                 destinationNode?.Compile(),
                 location
