@@ -31,7 +31,7 @@ namespace Ntp.Analyzer.Config.Syntax
         {
             // The block name and the name entry are separate values, and both are passed to the
             // configuration.
-            StringSettingNode readingNode = Nodes.SingleOrDefault(n => n.Symbol == Symbol.KeywordName) as StringSettingNode;
+            StringSettingNode nameNode = Nodes.SingleOrDefault(n => n.Symbol == Symbol.KeywordName) as StringSettingNode;
             IntegerSettingNode frequencyNode = Nodes.SingleOrDefault(n => n.Symbol == Symbol.KeywordFrequency) as IntegerSettingNode;
             BooleanSettingNode initialRunNode = Nodes.SingleOrDefault(n => n.Symbol == Symbol.KeywordInitialRun) as BooleanSettingNode;
             BooleanSettingNode fixedRunNode = Nodes.SingleOrDefault(n => n.Symbol == Symbol.KeywordFixedRun) as BooleanSettingNode;
@@ -40,7 +40,7 @@ namespace Ntp.Analyzer.Config.Syntax
             return new ReadingBulkConfiguration
             (
                 Name,
-                readingNode?.Value,
+                nameNode?.Value,
                 frequencyNode?.Value,
                 initialRunNode?.Value,
                 fixedRunNode?.Value,
